@@ -19,10 +19,10 @@ public class CameraScript : MonoBehaviour
         transform.position = new Vector3(transform.position.x, Player.transform.position.y, -10);
         // Horizontal wraparound: past 9.15 the player reappears at -10, and past -10 at 9.15.
         if (Player.position.x > 9.15) {
-                Player.position = new Vector3(-10, cameraPosition.y, -10);
+                Player.position = new Vector3(-10, cameraPosition.y, Player.position.z);
             }
         if (Player.position.x < -10) {
-                Player.position = new Vector3(9.15f, cameraPosition.y, -10);
+                Player.position = new Vector3(9.15f, cameraPosition.y, Player.position.z);
             }
     }
 }

@@ -64,8 +64,9 @@ public class Player_Movment_Script : MonoBehaviour
         if (cx.performed)
         {
             Vector2 movement = cx.ReadValue<Vector2>();
-            // Atan2(x, y) measures the angle from the up axis, so input (0,1) gives 0.
-            angle = Mathf.Atan2(movement.x, movement.y) * Mathf.Rad2Deg;
+            // Atan2(x, y) measures the angle clockwise from the up axis, so input (0,1) gives 0; the
+            // rotation turns anticlockwise, hence the minus.
+            angle = -Mathf.Atan2(movement.x, movement.y) * Mathf.Rad2Deg;
         
         }
 

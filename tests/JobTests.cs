@@ -34,9 +34,10 @@ public class JobTests
         Engine.Step();
         player.swim(Context(InputActionPhase.Performed));
         Engine.Step();
-        Assert.Equal(-45, player.transform.rotation.eulerAngles.z, 3);
+        // Up-left input faces the diver up-left.
+        Assert.Equal(45, player.transform.rotation.eulerAngles.z, 3);
         // 6000 * 0.02 along up, for one step of 0.02 s, gravity off.
-        Assert.Equal(1.697, body.velocity.x, 3);
+        Assert.Equal(-1.697, body.velocity.x, 3);
         Assert.Equal(1.697, body.velocity.y, 3);
 
         player.transform.position = new Vector3(0, 1, 0);
@@ -61,14 +62,14 @@ public class JobTests
         player.transform.position = new Vector3(3, -5, 0);
         Engine.Step(10);
         var bubble = GameObject.FindWithTag("bubble").transform;
-        Assert.Equal(90, bubble.rotation.eulerAngles.z, 3);
+        Assert.Equal(-90, bubble.rotation.eulerAngles.z, 3);
         Assert.Equal(player.bubblespawn.position.x, bubble.position.x, 3);
         Assert.Equal(0.6, bubble.localScale.y, 3);
         player.shoot(Context(InputActionPhase.Canceled));
         Engine.Step();
         var body = bubble.GetComponent<Rigidbody2D>();
         Assert.Equal(-0.2f, body.gravityScale);
-        Assert.Equal(-4, body.velocity.x, 3);
+        Assert.Equal(4, body.velocity.x, 3);
     }
 
     [Fact]
@@ -217,9 +218,11 @@ public class JobTests
         diver.position = new Vector3(9.2f, -4, 0);
         Engine.Step();
         Assert.Equal(-10, diver.position.x);
+        Assert.Equal(0, diver.position.z);
         diver.position = new Vector3(-10.1f, -4, 0);
         Engine.Step();
         Assert.Equal(9.15f, diver.position.x);
+        Assert.Equal(0, diver.position.z);
     }
 
     [Fact]
