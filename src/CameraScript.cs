@@ -16,7 +16,7 @@ public class CameraScript : MonoBehaviour
         Vector3 cameraPosition = transform.position;
         // Only y follows the player; x is fixed and z stays at -10 so the camera sits in front of
         // the 2D plane.
-        transform.position = new Vector3(transform.position.x, Player.transform.position.y, -10);
+        transform.position = new Vector3(transform.position.x, Player.position.y, -10);
         // Horizontal wraparound: past 9.15 the player reappears at -10, and past -10 at 9.15.
         if (Player.position.x > 9.15) {
                 Player.position = new Vector3(-10, cameraPosition.y, Player.position.z);

@@ -40,7 +40,7 @@ public class Player_Movment_Script : MonoBehaviour
         {
             // While growing, the bubble is pinned to the spawn point and only its x and y scale
             // increase.
-            currentbubble.transform.position = bubblespawn.transform.position;
+            currentbubble.transform.position = bubblespawn.position;
             currentbubble.transform.localScale += new Vector3(scaleamount, scaleamount, 0) * Time.deltaTime;
         }
 
@@ -84,7 +84,7 @@ public class Player_Movment_Script : MonoBehaviour
         if (cx.started)
         {
             // Press spawns a new bubble facing the player's rotation.
-            currentbubble = Instantiate(bubble, bubblespawn.transform.position, gameObject.transform.rotation);
+            currentbubble = Instantiate(bubble, bubblespawn.position, gameObject.transform.rotation);
             isScaling = true;
         }
 
