@@ -31,7 +31,7 @@ public class FoodObject : MonoBehaviour, IBubbleable
     {
         // The integer Random.Range excludes the max, so every entry can be picked. An empty list
         // fails here.
-        objectType = objectTypesList[UnityEngine.Random.Range(0, objectTypesList.Count)];
+        objectType = objectTypesList[Random.Range(0, objectTypesList.Count)];
         spriteRenderer.sprite = objectType.orderSprite;
     }
 
